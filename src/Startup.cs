@@ -3,6 +3,9 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using GALREVAN.Framework.ApiUtils.Utils;
+using GALREVAN.OrderService.Business;
+using GALREVAN.PaymentService.Business;
 
 namespace GALREVAN.OrderService.UserApis
 {
@@ -20,6 +23,10 @@ namespace GALREVAN.OrderService.UserApis
         {
             services.AddControllers();
             services.AddApiVersioning();
+            services.AddScoped<IHttpRequestHelper, HttpRequestHelper>();
+            services.AddScoped<IPaymentProviderService, PaymentProviderService>();
+            services.AddScoped<IOrderService, Business.OrderService>();
+            services.AddScoped<IPaymentProcessor, PaymentProcessor>();
         }
 
         // This method gets called by the runtime. Use this method to configure the HTTP request pipeline.

@@ -1,0 +1,10 @@
+namespace GALREVAN.OrderService.Entities.Enums
+{
+    public enum PaymentStatusEnum
+    {
+        Pending,
+        Success,
+        Failed,
+        Cancelled
+    }
+}
