@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
-using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -72,7 +71,7 @@ namespace GALREVAN.OrderService.UserApis.Tests
         [InlineData("statusEnumObjs=Success&statusEnumObjs=Pending&sort=amount", 2, "1,2")]
         [InlineData("statusEnumObj=Failed", 1, "3")]
         [InlineData("parentAppId=" + Other, 1, "5")]
-        [InlineData("sort=-amount&size=1&page=2", 3, "2")]
+        [InlineData("sort=-amount&size=2&page=2", 3, "1")]
         public async Task ListsTheCallersPayments(string query, int total, string amounts)
         {
             Assert.Equal((total, amounts), await Page(await Get("v1/payments/by-user?" + query), "amount"));
